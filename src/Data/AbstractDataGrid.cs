@@ -50,7 +50,11 @@ namespace Data
             /// <summary>
             /// End of solving of a grid (all cells are known).
             /// </summary>
-            FINISHED
+            FINISHED,
+            /// <summary>
+            /// Entry of a grid in the 3D view.
+            /// </summary>
+            ENTER
         }
         #endregion types
 

@@ -117,7 +117,8 @@ namespace Data
                     ++iLine;
 
                 }  //fin if de bonne construction de la ligne courante
-                iLine = 0;
+                else if (line != null)
+                    iLine = 0;  //une ligne "SLICE" commence une nouvelle tranche 3D
 
             } while (line != null);  //fin do{..}while de lecture ligne par ligne
 

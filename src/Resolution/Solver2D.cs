@@ -38,6 +38,10 @@ namespace Resolution
             NORMAL      = 34426847231L,
             OPTIMIZED_W_TAE = 68769808383L,
             OPTIMIZED_WO_TAE = 68786585599L,
+            // Flags of their own, set by no mode above: SEARCH_RATING skips the step details,
+            // ENUM_NO_SOLVING records a trial step without solving further.
+            SEARCH_RATING = 1L << 37,
+            ENUM_NO_SOLVING = 1L << 38,
         };
 
         [Flags]
