@@ -7,8 +7,8 @@ using System.Windows.Forms;
 
 using System.IO;
 
-using GALRAVIO.Data;
-using GALRAVIO.Resolution;
+using Data;
+using Resolution;
 
 namespace GALRAVIO
 {

@@ -43,7 +43,7 @@ namespace GALRAVIO
 
             // Sized to LINES_NB, which covers index 0 (filled cells) and index 1 (level and
             // score).
-            lines = new string[LINES_NB];
+            lines = new string[LINES_NB] { "", "" };
 
             Initialize();
 

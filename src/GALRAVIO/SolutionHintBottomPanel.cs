@@ -1,0 +1,43 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace GALRAVIO
+{
+    /// <summary>
+    /// Panneau de l'onglet "Solution pas à pas" / "Astuce" : le texte de l'étape ou de l'astuce.
+    /// </summary>
+    public class SolutionHintBottomPanel : AbstractBottomPanel
+    {
+        private TextBox textBox;
+
+        public SolutionHintBottomPanel()
+        {
+            this.SuspendLayout();
+
+            textBox = new TextBox();
+            textBox.Font = new Font("", 12, FontStyle.Regular);
+            textBox.BackColor = Color.FromArgb(255, 255, 192);
+            textBox.ReadOnly = true;
+            textBox.ScrollBars = ScrollBars.Vertical;
+            textBox.Multiline = true;
+            textBox.BorderStyle = BorderStyle.None;
+            textBox.Dock = DockStyle.Fill;
+            this.Controls.Add(textBox);
+
+            this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Remplace le texte affiché.
+        /// </summary>
+        public void DisplayText(string text)
+        {
+            textBox.Text = text;
+        }
+
+        public void ClearText()
+        {
+            textBox.Clear();
+        }
+    }
+}
