@@ -458,13 +458,14 @@ namespace GALRAVIO
             rect.Y = internalRect.Bottom - radius-1;
             pathBottomLeft.AddArc(rect, 90, 90);
             clip.AddPath(pathBottomLeft, true);
-            // Xor combined with the current clip keeps the drawing to the corner area marked out
-            // by the edge paths and the two extra arcs.
-            g.SetClip(clip, CombineMode.Xor);
-
             // Moved 3 pixels up and left of the slot so the fill covers the area around the
             // top-left corner.
             clipRect = new Rectangle(new Point(this.rect.Left - 3, this.rect.Top - 3), this.rect.Size);
+            // Xor combined with the current clip keeps the drawing to the corner area marked out
+            // by the edge paths and the two extra arcs. The clip is first narrowed to the filled
+            // rectangle: libgdiplus cannot Xor a path with an unbounded clip.
+            g.SetClip(clipRect, CombineMode.Intersect);
+            g.SetClip(clip, CombineMode.Xor);
             g.FillRectangle(brush, clipRect);
             g.ResetClip();
 

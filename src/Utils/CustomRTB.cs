@@ -37,10 +37,12 @@ namespace Utils
         /// </summary>
         public void AppendText(string text, Font font, ENUM_RTFColor color)
         {
-            Select(TextLength, 0);
+            int start = TextLength;
+            AppendText(text);
+            Select(start, text.Length);
             SelectionFont = font;
             SelectionColor = color == ENUM_RTFColor.Blue ? Color.Blue : Color.Black;
-            SelectedText = text;
+            Select(TextLength, 0);
         }
     }
 }
