@@ -57,6 +57,9 @@ namespace Printing
             if (printDlg.ShowDialog() == DialogResult.OK)
             {
                 printDoc.Print();
+                // Mono leaves its printing controller on the document, and the preview would then
+                // print through it instead of drawing the page: the default one is put back.
+                printDoc.PrintController = null;
             }
                 
          }
@@ -73,8 +76,9 @@ namespace Printing
             Size size = new Size(minSize, minSize);
             Point location = new Point();
             // When the printer has a hard margin, drawing starts at the printable origin, so half
-            // the unprintable border is subtracted to put the grid back in page coordinates.
-            if (g.VisibleClipBounds.X >= 0)
+            // the unprintable border is subtracted to put the grid back in page coordinates. Mono
+            // reports no printable area (an empty clip): there, drawing starts at the page origin.
+            if (g.VisibleClipBounds.X >= 0 && !g.VisibleClipBounds.IsEmpty)
             {
                 location.X = (int)((e.PageBounds.Width - g.VisibleClipBounds.Width) / 2);
                 location.Y = (int)((e.PageBounds.Height - g.VisibleClipBounds.Height) / 2);
