@@ -100,6 +100,18 @@ namespace Sudoku3D.Tests
         }
 
         [Fact]
+        public void SavedGridKeepsOnlyTheGivens()
+        {
+            DataGrid2D grid = Load("grilles/facile.sud");
+            grid.SetDataCell(0, 2, 4, DataCell.ENUM_State.USER);
+            string file = Path.GetTempFileName();
+
+            new DataSave().SaveGrid2D(file, grid);
+
+            Assert.Equal(File.ReadAllLines("grilles/facile.sud"), File.ReadAllLines(file));
+        }
+
+        [Fact]
         public void BadGridFileIsRefusedNamingItsLine()
         {
             string badChar = WriteGrid("53..7....", "6..195...", ".98....6.", "8...6...3", "4..8x3..1");
