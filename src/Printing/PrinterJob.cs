@@ -54,11 +54,14 @@ namespace Printing
 
         public void PrintGrid()
         {            
+            // Mono's print dialog wraps the controller the document holds when it is shown: after
+            // a preview that is the preview's, so each print starts from a fresh standard one.
+            printDoc.PrintController = new StandardPrintController();
             if (printDlg.ShowDialog() == DialogResult.OK)
             {
                 printDoc.Print();
-                // Mono leaves its printing controller on the document, and the preview would then
-                // print through it instead of drawing the page: the default one is put back.
+                // Mono also leaves its printing controller on the document, and the preview would
+                // then print through it instead of drawing the page: the default one is put back.
                 printDoc.PrintController = null;
             }
                 
