@@ -85,9 +85,16 @@ namespace Sudoku3D.Tests
             Assert.Equal(AbstractDataGrid.ENUM_State.CREATION, grid.State);
             Assert.True(((ToolStripMenuItem)Field(form, "menuFilePlay")).Enabled);
 
+            Control infos = (Control)Field(form, "infosBottomPanel");
+            Call(infos, "SetLevelAndScore", "facile", 127);
             Menu("menuFileEraseGrid");
             Assert.Equal(AbstractDataGrid.ENUM_State.EMPTY, grid.State);
             Assert.Equal(DataCell.ENUM_State.FREE, grid.GetDataCell(0, 0).State);
+
+            // the next grid shows its own count, not the erased grid's level
+            ClickBar("5");
+            ClickCell(0, 0);
+            Assert.Equal("Nombre de cases remplies d'origine : 1/81", infos.Controls[0].Text.Trim());
         }
 
         [Fact]

@@ -76,8 +76,8 @@ namespace GALRAVIO
         /// </summary>
         public void ClearInfos()
         {
-            // Only the text box is cleared. The lines array keeps its content, so the next setter
-            // call brings back the other stored line as well.
+            // The stored lines go too, so the next setter shows only the new grid's information.
+            lines = new string[LINES_NB] { "", "" };
             textBox.Clear();
         }
 

@@ -1872,6 +1872,7 @@ namespace GALRAVIO
 				// The generator runs when the dialog raises Generate, as wired in the constructor.
 				// Its result is copied in and becomes the base of a fresh history in CREATION
 				// state.
+				dataGrid2D.State = DataGrid2D.ENUM_State.EMPTY;
 				dataGrid2D.DeepCopy(generator.GeneratedGrid);
 				dataGrid2D.State = DataGrid2D.ENUM_State.CREATION;
 				histoLevels2D.Clear();
