@@ -76,6 +76,7 @@ namespace Generation
                     }
                 }
 
+                solver.Reset();
                 Rating.ENUM_Level level = Rate();
                 if (hardest && solver.GetGridRate() > genParams.MinRate)
                 {
