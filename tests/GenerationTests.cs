@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
 using System.Threading;
 using Data;
 using Generation;
@@ -60,6 +63,32 @@ namespace Sudoku3D.Tests
             Solver2D solver = new Solver2D(new DataGrid2D(generator.GeneratedGrid));
             Assert.Equal(1, solver.GetSolutionsNb(2));
             Assert.Equal(generator.Params.MinRate, solver.RateGrid());
+        }
+
+        [Fact]
+        public void ClosingTheDialogWhileGeneratingInterruptsTheGenerator()
+        {
+            Generator generator = new Generator();
+            GenerationDialog dialog = new GenerationDialog(generator.Params);
+            dialog.Generate += generator.Generate;
+            generator.Params.Level = Rating.ENUM_Level.HARDEST;
+            Invoke(dialog, "GenerateButtonCB", dialog, EventArgs.Empty);
+            while (generator.Params.MinRate == 0)
+                Thread.Sleep(50);
+
+            CancelEventArgs closing = new CancelEventArgs();
+            Invoke(dialog, "BDDClosingCB", dialog, closing);
+            Thread thread = (Thread)typeof(GenerationDialog).GetField("generatorThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            bool stopped = thread.Join(30000);
+            generator.Params.Aborted = true;
+
+            Assert.True(stopped);
+            Assert.True(closing.Cancel);
+        }
+
+        private static void Invoke(GenerationDialog dialog, string method, params object[] args)
+        {
+            typeof(GenerationDialog).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, args);
         }
     }
 }

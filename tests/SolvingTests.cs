@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Data;
 using Resolution;
@@ -79,6 +80,19 @@ namespace Sudoku3D.Tests
             Assert.Equal(DataCell.ENUM_State.FREE, grid.GetDataCell(0, 2).State);
             Assert.Equal(DataCell.ENUM_State.USER, grid.GetDataCell(0, 3).State);
             Assert.True(solver.CheckGrid());
+        }
+
+        [Fact]
+        public void StepReplayedOnACellInAHypothesisKeepsIt()
+        {
+            DataCell cell = new DataCell(0, 0);
+            cell.HypState = true;
+            SolutionCell step = new SolutionCell(cell, new List<byte> { 2 }, new List<byte> { 5 });
+
+            step.RegisterStepSolutionInCells();
+
+            Assert.True(cell.HypState);
+            Assert.Equal(new byte[] { 5 }, cell.AlgoStepValues);
         }
 
         [Fact]

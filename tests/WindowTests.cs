@@ -1,9 +1,11 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Data;
 using GALRAVIO;
+using Utils;
 using Xunit;
 
 namespace Sudoku3D.Tests
@@ -154,6 +156,13 @@ namespace Sudoku3D.Tests
             Assert.Equal(DataCell.ENUM_State.FREE, grid.GetDataCell(0, 2).State);
             Menu("menuEditRedo");
             Assert.Equal(4, grid.GetDataCell(0, 2).Value);
+
+            // an undo on a cleared history, then a new level
+            HistoLevels<DataGrid2D> history = HistoLevels<DataGrid2D>.GetInstance();
+            history.Clear();
+            history.PrevLevel();
+            history.AddLevel(grid);
+            Assert.Equal(4, history.GetLevel().DataGrid.GetDataCell(0, 2).Value);
         }
 
         [Fact]
@@ -180,6 +189,17 @@ namespace Sudoku3D.Tests
 
             Menu("menuSoluceStep");
             Assert.Equal(8, grid.GetDataCell(0, 5).Value);
+        }
+
+        [Fact]
+        public void ToolbarButtonWithoutBitmapTakesNoImageOfTheList()
+        {
+            CustomToolStrip toolStrip = new CustomToolStrip(32);
+            toolStrip.AddButton(null, "Jouer", null, null);
+            toolStrip.AddButton(new Bitmap(20, 20), "Imprimer", null, null);
+
+            Assert.Equal(-1, ((ToolStripButton)toolStrip.Items[0]).ImageIndex);
+            Assert.Equal(0, ((ToolStripButton)toolStrip.Items[1]).ImageIndex);
         }
 
         [Fact]

@@ -65,10 +65,11 @@ namespace Data
         public void PrevLevel()
         {
             iLevel--;
-            // Clamps to 0 even when the list is empty, so GetLevel returns null there.
+            // Clamps to the first step; on an empty list this gives -1, as NextLevel does, so the
+            // next AddLevel lands on index 0.
             if (iLevel < 0)
             {
-                iLevel = 0;
+                iLevel = System.Math.Min(0, Count - 1);
             }
         }
 

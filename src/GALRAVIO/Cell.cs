@@ -154,8 +154,6 @@ namespace GALRAVIO
                             this.data.AlgoStepValues.Contains(b))
                         {
                             font = candidateSoluceStepFont;
-                            // candBrush is reassigned for each candidate while only the last one
-                            // is disposed after the loop.
                             candBrush = new HatchBrush(HatchStyle.SmallCheckerBoard,
                                                        Constants.Constants.SOLUCE_STEP_SET_COLOR, 
                                                        color);
@@ -219,6 +217,9 @@ namespace GALRAVIO
                     }
                     PlaceCandidate(g, b, font, ref loc);
                     g.DrawString(sTxt, font, candBrush, loc);
+                    // Each candidate has a brush of its own, freed once it is drawn.
+                    candBrush.Dispose();
+                    candBrush = null;
                 }
             }
             else

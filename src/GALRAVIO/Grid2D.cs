@@ -75,8 +75,8 @@ namespace GALRAVIO
         public Grid2D(DataGrid2D dataGrid, DataSelected dataSelected, Solver2D solver)
             : base(dataGrid)
         {
-            // The animation thread calls Refresh and writes highlight fields; turning off the
-            // cross-thread check lets it touch the control without Invoke.
+            // The animation thread writes highlight fields, and calls Refresh itself while the
+            // control has no window yet; turning off the cross-thread check allows that.
             Control.CheckForIllegalCrossThreadCalls = false;
 
             this.dataSelected = dataSelected;
@@ -714,10 +714,10 @@ namespace GALRAVIO
                 this.highlightedRow = this.highlightedRowTmp;
                 this.highlightedCol = this.highlightedColTmp;
 
-                // Both branches call Refresh; the cross-thread check turned off in the constructor
-                // is what allows the call from this thread.
+                // Once the control has a window, the paint is queued on the UI thread without
+                // waiting for it, so a Join there does not wait on this thread in turn.
                 if (this.InvokeRequired)
-                    this.Refresh();
+                    this.BeginInvoke(new MethodInvoker(this.Refresh));
                 else
                     this.Refresh();
 

@@ -30,6 +30,10 @@ namespace GALRAVIO3D
         /// </summary>
         private SceneNode[,,] node;
 
+        /// <summary>
+        /// Scene manager that created the nodes, and destroys them on Dispose.
+        /// </summary>
+        private SceneManager sceneManager;
 
         /// <summary>
         /// Creates a Cube3D.
@@ -41,6 +45,7 @@ namespace GALRAVIO3D
         public Cube3D(string name, DataGrid3D dataGrid, SceneManager sceneManager, SceneNode sceneNode)
         {
             this.dataGrid = dataGrid;
+            this.sceneManager = sceneManager;
             // Builds both the cell3D and node arrays. Every other method indexes them, so they
             // must exist before any call.
             BuildCube2(name, sceneManager, sceneNode);
@@ -122,7 +127,8 @@ namespace GALRAVIO3D
             }
         }
         /// <summary>
-        /// Disposes the cells of this cube.
+        /// Disposes the cells of this cube and their nodes, which leave the parent node, so the
+        /// names can be used again.
         /// </summary>
         public void Dispose()
         {
@@ -131,7 +137,10 @@ namespace GALRAVIO3D
                 for (int y = 0; y < N2; y++)
                 {
                     for (int z = 0; z < N2; z++)
+                    {
                         cell3D[x, y, z].Dispose();
+                        sceneManager.DestroySceneNode(node[x, y, z]);
+                    }
                 }
             }
         }

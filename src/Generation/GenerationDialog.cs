@@ -378,6 +378,14 @@ namespace Generation
 		
 		private void BDDClosingCB(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			// Closing while the generator runs interrupts it, as Interrupt does; the timer closes
+			// the dialog once the thread has ended.
+			if (generatorThread != null && generatorThread.IsAlive)
+			{
+				genParams.Aborted = true;
+				e.Cancel = true;
+				return;
+			}
 			// Cleared so that a later showing of this dialog does not display an old score.
 			scoreLabel.Text = "";
 		}

@@ -365,6 +365,7 @@ namespace Resolution
         {
             this.cell = cell;  //pointeur sur la cellule
             userValue = 0;  //pas de valeur forcée à poser par l'algo
+            cellState = cell.HypState;
             this.removeCandList = removeCandList;
             this.algoCandList = algoCandList;
 

@@ -42,7 +42,7 @@ namespace Utils
             ToolStripButtonModel buttonModel = new ToolStripButtonModel(
                                                     button, 
                                                     newButtonSize, 
-                                                    imageIndex++, 
+                                                    bitmap != null ? imageIndex++ : -1, 
                                                     bitmap, 
                                                     text, 
                                                     callback, 

@@ -118,6 +118,7 @@ namespace Mogre
         public Camera CreateCamera(string name) { return new Camera(); }
         public Entity CreateEntity(string entityName, string meshName) { return new Entity(entityName); }
         public void DestroyEntity(Entity entity) { }
+        public void DestroySceneNode(SceneNode sceneNode) { }
         public RaySceneQuery CreateRayQuery(Ray ray) { return new RaySceneQuery(); }
         public void DestroyQuery(RaySceneQuery query) { }
     }
