@@ -119,9 +119,9 @@ namespace GALRAVIO
             if (font.Style == FontStyle.Bold) 
                 correction = 1;
 
-            // X comes from the outer rect while the spacing comes from the inner rect; the glyph
-            // is centred on its column by taking off half its width.
-            point.X = this.rect.Left + (x + 1) * spaceX - size.Width / 2;
+            // X, like Y and the spacing, comes from the inner rect; the glyph is centred on its
+            // column by taking off half its width.
+            point.X = this.internalRect.Left + (x + 1) * spaceX - size.Width / 2;
             point.Y = this.internalRect.Top + y * spaceY - correction;
         }
     }

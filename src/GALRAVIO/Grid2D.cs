@@ -553,6 +553,7 @@ namespace GALRAVIO
                                     trialContextMenuList[i - 1].Checked = (currentCell.Value == i);
                                     break;
 
+                                case DataCell.ENUM_State.SINGLE:
                                 case DataCell.ENUM_State.FREE:
                                     penContextMenuList[i - 1].Checked = false;
                                     pencilContextMenuList[i - 1].Checked = false;

@@ -442,6 +442,7 @@ namespace GALRAVIO3D
                                     trialContextMenuList[j - 1].Checked = false;
                                     break;
 
+                                case DataCell.ENUM_State.SINGLE:
                                 case DataCell.ENUM_State.FREE:
                                     penContextMenuList[j - 1].Checked = false;
                                     pencilContextMenuList[j - 1].Checked = false;

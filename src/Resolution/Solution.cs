@@ -379,12 +379,12 @@ namespace Resolution
         /// </summary>
         /// <param name="cell">la cellule sur laquelle l'algorithme a travaillé</param>
         /// <param name="val">valeur pour la case</param>
-        /// <param name="removeCandList">liste de valeurs à éliminer dans la case</param>
-        public SolutionCell(DataCell cell, byte val, List<byte> removeCandList)
+        /// <param name="algoCandList">liste de candidats intéressants pour un algo</param>
+        public SolutionCell(DataCell cell, byte val, List<byte> algoCandList)
         {
             this.cell = cell;  //pointeur sur la cellule
             userValue = val;
-            this.removeCandList = removeCandList;
+            this.algoCandList = algoCandList;
 
             marker = DataCell.ENUM_Marker.SET_AND_ALGO;
             cellState = cell.HypState;

@@ -589,19 +589,16 @@ namespace Resolution
             int minPassNb = Int32.MaxValue;
             int minTrialAndErrorNb = Int32.MaxValue;
             int minPass = 0;
-            // A pass is kept only when its trial and error count does not exceed the lowest seen
-            // so far and its pass count is strictly lower; on a full tie the earliest symmetry
-            // wins.
+            // A pass is kept when it needs less trial and error than the lowest seen so far, or as
+            // much with strictly fewer passes; on a full tie the earliest symmetry wins.
             for (int i = 0; i <= 7; i++)
             {
-                if (NbTrialAndErrorSteps[i] <= minTrialAndErrorNb)
+                if (NbTrialAndErrorSteps[i] < minTrialAndErrorNb
+                    || NbTrialAndErrorSteps[i] == minTrialAndErrorNb && solutionStep[i] < minPassNb)
                 {
                     minTrialAndErrorNb = NbTrialAndErrorSteps[i];
-                    if (solutionStep[i] < minPassNb)
-                    {
-                        minPassNb = solutionStep[i];
-                        minPass = i;
-                    }
+                    minPassNb = solutionStep[i];
+                    minPass = i;
                 }
             }
             int info = minPass;
