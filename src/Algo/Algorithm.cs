@@ -205,8 +205,7 @@ namespace Algo
         {
             get
             {
-                bool m_needed = highLevel.TrialAndErrorNeeded;
-                return m_needed;
+                return highLevel.TrialAndErrorNeeded;
             }
         }
 
@@ -218,8 +217,7 @@ namespace Algo
         {
             get
             {
-                float time = highLevel.Time;
-                return time;
+                return highLevel.Time;
             }
             set
             {

@@ -451,7 +451,7 @@ namespace Algo
                                 // SINGLE leaves algoCells null, so it must stay out of this list,
                                 // or the foreach below would throw.
                                 if ((
-                                        (int)type == (int)ENUM_NakedSingleType.SINGLE_IN_GROUP ||
+                                        type == ENUM_NakedSingleType.SINGLE_IN_GROUP ||
                                         type == ENUM_NakedSingleType.SINGLE_IN_BOX_LINE ||
                                         type == ENUM_NakedSingleType.SINGLE_IN_BOX_CROSS ||
                                         type == ENUM_NakedSingleType.SINGLE_IN_ROWCOL ||

@@ -268,11 +268,8 @@ namespace Data
 
         public DataCell[] GetRowDataCells(int row)
         {
-            DataCell[] res = new DataCell[9];
-            // Returns the grid's own row array, not a copy, so writing to it changes the grid; the
-            // array created above is discarded.
-            res = dataCells[row];
-            return res;
+            // Returns the grid's own row array, not a copy, so writing to it changes the grid.
+            return dataCells[row];
         }
 
         public List<DataCell> GetRowDataCandCells(int row)
@@ -332,16 +329,14 @@ namespace Data
         {
             int istartRow = row - row % 3;
             int istartCol = col - col % 3;
-            List<DataCell> res = FindBlockDataCandCells(istartRow, istartCol);
-            return res;
+            return FindBlockDataCandCells(istartRow, istartCol);
         }
 
         public List<DataCell> GetBlockDataCandCells(int block)
         {
             int istartRow = 3 * (block / 3);
             int istartCol = 3 * (block % 3);
-            List<DataCell> res = FindBlockDataCandCells(istartRow, istartCol);
-            return res;
+            return FindBlockDataCandCells(istartRow, istartCol);
         }
 
         private List<DataCell> FindBlockDataCandCells(int istartRow, int istartCol)
@@ -514,8 +509,8 @@ namespace Data
                     foreach (var cell in list)
                     {
                         if (cell != currentCell
-                            && (byte)(cell.State & DataCell.ENUM_State.DIGITS_MASK) == (byte)cell.State
-                            && (byte)(currentCell.State & DataCell.ENUM_State.DIGITS_MASK) == (byte)currentCell.State
+                            && (cell.State & DataCell.ENUM_State.DIGITS_MASK) == cell.State
+                            && (currentCell.State & DataCell.ENUM_State.DIGITS_MASK) == currentCell.State
                             && currentCell.Value == cell.Value)
                         {
                             res = false;
@@ -642,7 +637,7 @@ namespace Data
                                 // filtrage des valeurs des cases interdites pour les cases libres
                                 // en effectuant une soustraction d'ensemble avec la liste des cases interdites.
                                 if (cell != currentCell &&
-                                    (byte)(cell.State & DataCell.ENUM_State.DIGITS_MASK) == (byte)cell.State)
+                                    (cell.State & DataCell.ENUM_State.DIGITS_MASK) == cell.State)
                                 currentCell.RemoveCandidate(cell.Value);
                         }
                         else

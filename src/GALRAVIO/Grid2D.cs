@@ -378,7 +378,7 @@ namespace GALRAVIO
                 Cell selectedCell = (Cell) this.cell[this.highlightedRow, this.highlightedCol];
 
                 //Erase mode
-                if ((int)(dataSelected.State & DataCell.ENUM_State.ERASE) == (int)DataCell.ENUM_State.ERASE)
+                if ((dataSelected.State & DataCell.ENUM_State.ERASE) == DataCell.ENUM_State.ERASE)
                 {
                     if (selectedCell.State != DataCell.ENUM_State.SINGLE)
                         selectedCell.Redraw(g);

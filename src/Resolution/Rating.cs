@@ -468,7 +468,7 @@ namespace Resolution
                             {
                                 // If the first level allowing the technique is not above the
                                 // current one, the level is kept as is.
-                                if ((int)candLevel <= (int)level) break;
+                                if (candLevel <= level) break;
 
                                 // Example: with a rate of 90 the level is VERY_EASY. A step using
                                 // NAKED_PAIR is first found in the MODERATE mask, so the level
