@@ -127,9 +127,9 @@ namespace Algo
             // that mode every single-candidate cell in the grid is filled in one call.
             bool foundBreak = false;
 
-            for (int i = 0; i < 9 && !foundBreak; i++)
+            for (int i = 0; i < N2 && !foundBreak; i++)
             {
-                for (int j = 0; j < 9 && !foundBreak; j++)
+                for (int j = 0; j < N2 && !foundBreak; j++)
                 {
                     DataCell cell = dataGrid.GetDataCell(i, j);
 
@@ -505,9 +505,9 @@ namespace Algo
 
             // The inner "break" statements only leave the j loop. The i loop then stops through
             // the !foundOne condition.
-            for (int i = 0; i < 9 && !foundOne; i++)
+            for (int i = 0; i < N2 && !foundOne; i++)
             {
-                for (int j = 0; j < 9 && !foundOne; j++)
+                for (int j = 0; j < N2 && !foundOne; j++)
                 {
                     resultCell = dataGrid.GetDataCell(i, j);
 

@@ -22,11 +22,11 @@ namespace Data
         public DataGrid2D()
             : base()
         {
-            dataCells = new DataCell[9][];
-            for (int irow = 0; irow < 9; ++irow)
+            dataCells = new DataCell[N2][];
+            for (int irow = 0; irow < N2; ++irow)
             {
-                dataCells[irow] = new DataCell[9];
-                for (int icol = 0; icol < 9; ++icol)
+                dataCells[irow] = new DataCell[N2];
+                for (int icol = 0; icol < N2; ++icol)
                     dataCells[irow][icol] = new DataCell(irow, icol);
             }
         }
@@ -43,11 +43,11 @@ namespace Data
             candidatesComputed = dataGrid.candidatesComputed;
             state = dataGrid.state;
 
-            dataCells = new DataCell[9][];
-            for (int irow = 0; irow < 9; ++irow)
+            dataCells = new DataCell[N2][];
+            for (int irow = 0; irow < N2; ++irow)
             {
-                dataCells[irow] = new DataCell[9];
-                for (int icol = 0; icol < 9; ++icol)
+                dataCells[irow] = new DataCell[N2];
+                for (int icol = 0; icol < N2; ++icol)
                 {
                     dataCells[irow][icol] = new DataCell(irow, icol);
                     dataCells[irow][icol].DeepCopy(dataGrid.dataCells[irow][icol]);
@@ -69,8 +69,8 @@ namespace Data
             res = res && this.state == dataGrid.state;
 
             // The loop conditions stop the scan at the first cell that differs.
-            for (int irow = 0; irow < 9 && res != false; ++irow)
-                for (int icol = 0; icol < 9 && res != false; ++icol)
+            for (int irow = 0; irow < N2 && res != false; ++irow)
+                for (int icol = 0; icol < N2 && res != false; ++icol)
                     res = res && this.dataCells[irow][icol].Equals(dataGrid.dataCells[irow][icol]);
 
             return res;
@@ -83,13 +83,13 @@ namespace Data
             // candidatesComputed and state keep their field defaults after loading.
             Type dataCellType = typeof(DataCell);
 
-            dataCells = new DataCell[9][];
+            dataCells = new DataCell[N2][];
 
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < N2; i++)
             {
-                dataCells[i] = new DataCell[9];
-                for (int j = 0; j < 9; j++)
-                    dataCells[i][j] = info.GetValue(string.Format("{0}", 9 * i + j), dataCellType) as DataCell;
+                dataCells[i] = new DataCell[N2];
+                for (int j = 0; j < N2; j++)
+                    dataCells[i][j] = info.GetValue(string.Format("{0}", N2 * i + j), dataCellType) as DataCell;
             }
 
             autoFillCand = info.GetBoolean("autoFillCand");
@@ -101,9 +101,9 @@ namespace Data
         {
             // Writes the cells under the same flat-index keys that the serialization constructor
             // reads back.
-            for (int i = 0; i < 9; ++i)
-                for (int j = 0; j < 9; ++j)
-                    info.AddValue(string.Format("{0}", 9 * i + j), dataCells[i][j]);
+            for (int i = 0; i < N2; ++i)
+                for (int j = 0; j < N2; ++j)
+                    info.AddValue(string.Format("{0}", N2 * i + j), dataCells[i][j]);
 
             info.AddValue("autoFillCand", autoFillCand);
         }
@@ -127,8 +127,8 @@ namespace Data
 
         public void EraseGrid()
         {
-            for (int irow = 0; irow < 9; ++irow)
-                for (int icol = 0; icol < 9; ++icol)
+            for (int irow = 0; irow < N2; ++irow)
+                for (int icol = 0; icol < N2; ++icol)
                     dataCells[irow][icol].Clear();
             // Clearing cells makes any stored candidates stale, so the flag is dropped to force a
             // recompute.
@@ -137,8 +137,8 @@ namespace Data
 
         public void EraseCandidates()
         {
-            for (int irow = 0; irow < 9; ++irow)
-                for (int icol = 0; icol < 9; ++icol)
+            for (int irow = 0; irow < N2; ++irow)
+                for (int icol = 0; icol < N2; ++icol)
                     if (dataCells[irow][icol].State == DataCell.ENUM_State.CANDIDATE)
                         dataCells[irow][icol].Clear();
 
@@ -150,8 +150,8 @@ namespace Data
             // Candidates go first because they were worked out from the user and trial digits
             // removed below.
             EraseCandidates();
-            for (int irow = 0; irow < 9; ++irow)
-                for (int icol = 0; icol < 9; ++icol)
+            for (int irow = 0; irow < N2; ++irow)
+                for (int icol = 0; icol < N2; ++icol)
                     if (dataCells[irow][icol].State == DataCell.ENUM_State.USER
                         || dataCells[irow][icol].State == DataCell.ENUM_State.TRIAL)
                         dataCells[irow][icol].Clear();
@@ -159,15 +159,15 @@ namespace Data
         
         public void ResetHyp()
         {
-            for (int irow = 0; irow < 9; ++irow)
-                for (int icol = 0; icol < 9; ++icol)
+            for (int irow = 0; irow < N2; ++irow)
+                for (int icol = 0; icol < N2; ++icol)
                     dataCells[irow][icol].ResetHyp();
         }
         
         public override void ClearMarkers()
         {
-            for (int irow = 0; irow < 9; ++irow)
-                for (int icol = 0; icol < 9; ++icol)
+            for (int irow = 0; irow < N2; ++irow)
+                for (int icol = 0; icol < N2; ++icol)
                     dataCells[irow][icol].ClearMarker();
         }
 
@@ -216,8 +216,8 @@ namespace Data
         /// </summary>
         public override void SetDataCell(int icell, byte value, DataCell.ENUM_State state)
         {
-            int row = icell / 9;
-            int col = icell % 9;
+            int row = icell / N2;
+            int col = icell % N2;
             SetDataCell(row, col, value, state);
         }
 
@@ -246,24 +246,24 @@ namespace Data
             base.DeepCopy(source);
             // The cast throws InvalidCastException if the source is not a DataGrid2D.
             DataGrid2D srcGrid = (DataGrid2D)source;
-            for (int irow = 0; irow < 9; ++irow)
-                for (int icol = 0; icol < 9; ++icol)
+            for (int irow = 0; irow < N2; ++irow)
+                for (int icol = 0; icol < N2; ++icol)
                     dataCells[irow][icol].DeepCopy(srcGrid.dataCells[irow][icol]);
         }
         
         public override int GetNbRows()
         {
-            return 9;
+            return N2;
         }
 
         public override int GetNbCols()
         {
-            return 9;
+            return N2;
         }
         
         public override int GetNbCells()
         {
-            return 9 * 9;
+            return N2 * N2;
         }
 
         public DataCell[] GetRowDataCells(int row)
@@ -275,7 +275,7 @@ namespace Data
         public List<DataCell> GetRowDataCandCells(int row)
         {
             List<DataCell> res = new List<DataCell>();
-            for (int icol = 0; icol < 9; ++icol)
+            for (int icol = 0; icol < N2; ++icol)
                 if (dataCells[row][icol].State == DataCell.ENUM_State.CANDIDATE)
                     res.Add(dataCells[row][icol]);
             return res;
@@ -283,8 +283,8 @@ namespace Data
 
         public DataCell[] GetColDataCells(int col)
         {
-            DataCell[] res = new DataCell[9];
-            for (int irow = 0; irow < 9; ++irow)
+            DataCell[] res = new DataCell[N2];
+            for (int irow = 0; irow < N2; ++irow)
                 res[irow] = dataCells[irow][col];
             return res;
         }
@@ -292,7 +292,7 @@ namespace Data
         public List<DataCell> GetColDataCandCells(int col)
         {
             List<DataCell> res = new List<DataCell>();
-            for (int irow = 0; irow < 9; ++irow)
+            for (int irow = 0; irow < N2; ++irow)
                 if (dataCells[irow][col].State == DataCell.ENUM_State.CANDIDATE)
                     res.Add(dataCells[irow][col]);
             return res;
@@ -300,50 +300,50 @@ namespace Data
 
         public DataCell[] GetBlockDataCells(int row, int col)
         {
-            DataCell[] res = new DataCell[9];
+            DataCell[] res = new DataCell[N2];
             // Snaps to the block's top-left corner: row 5, column 7 gives the block at 3, 6.
-            int istartRow = row - row % 3;
-            int istartCol = col - col % 3;
+            int istartRow = row - row % N;
+            int istartCol = col - col % N;
             int ucell = 0;
-            for (int i = 0; i < 3; ++i)
-                for (int j = 0; j < 3; ++j)
+            for (int i = 0; i < N; ++i)
+                for (int j = 0; j < N; ++j)
                     res[ucell++] = dataCells[istartRow + i][istartCol + j];
             return res;
         }
 
         public DataCell[] GetBlockDataCells(int block)
         {
-            DataCell[] res = new DataCell[9];
+            DataCell[] res = new DataCell[N2];
             // Blocks are numbered 0 to 8 left to right, then downward: block 5 starts at row 3,
             // column 6.
-            int istartRow = 3 * (block / 3);
-            int istartCol = 3 * (block % 3);
+            int istartRow = N * (block / N);
+            int istartCol = N * (block % N);
             int ucell = 0;
-            for (int i = 0; i < 3; ++i)
-                for (int j = 0; j < 3; ++j)
+            for (int i = 0; i < N; ++i)
+                for (int j = 0; j < N; ++j)
                     res[ucell++] = dataCells[istartRow + i][istartCol + j];
             return res;
         }
 
         public List<DataCell> GetBlockDataCandCells(int row, int col)
         {
-            int istartRow = row - row % 3;
-            int istartCol = col - col % 3;
+            int istartRow = row - row % N;
+            int istartCol = col - col % N;
             return FindBlockDataCandCells(istartRow, istartCol);
         }
 
         public List<DataCell> GetBlockDataCandCells(int block)
         {
-            int istartRow = 3 * (block / 3);
-            int istartCol = 3 * (block % 3);
+            int istartRow = N * (block / N);
+            int istartCol = N * (block % N);
             return FindBlockDataCandCells(istartRow, istartCol);
         }
 
         private List<DataCell> FindBlockDataCandCells(int istartRow, int istartCol)
         {
             List<DataCell> res = new List<DataCell>();
-            for (int i = 0; i < 3; ++i)
-                for (int j = 0; j < 3; ++j)
+            for (int i = 0; i < N; ++i)
+                for (int j = 0; j < N; ++j)
                     if (dataCells[istartRow + i][istartCol + j].State == DataCell.ENUM_State.CANDIDATE)
                         res.Add(dataCells[istartRow + i][istartCol + j]);
 
@@ -353,12 +353,12 @@ namespace Data
         public List<DataCell> GetOnlyBlockDataCandCells(int row, int col)
         {
             List<DataCell> res = new List<DataCell>();
-            int istartRow = row - row % 3;
-            int istartCol = col - col % 3;
+            int istartRow = row - row % N;
+            int istartCol = col - col % N;
             // Keeps only block cells that share neither the row nor the column of the given cell,
             // so at most 4 of the 9 cells remain.
-            for (int i = 0; i < 3; ++i)
-                for (int j = 0; j < 3; ++j)
+            for (int i = 0; i < N; ++i)
+                for (int j = 0; j < N; ++j)
                     if (dataCells[istartRow + i][istartCol + j].State == DataCell.ENUM_State.CANDIDATE
                         && istartRow + i != row && istartCol + j != col)
                         res.Add(dataCells[istartRow + i][istartCol + j]);
@@ -411,8 +411,8 @@ namespace Data
         public override int GetCandidatesTotalNb()
         {
             int res = 0;
-            for (int irow = 0; irow < 9; ++irow)
-                for (int icol = 0; icol < 9; ++icol)
+            for (int irow = 0; irow < N2; ++irow)
+                for (int icol = 0; icol < N2; ++icol)
                     res += dataCells[irow][icol].GetCandidatesNb();
 
             return res;
@@ -421,8 +421,8 @@ namespace Data
         public int GetFreeCellsNb()
         {
             int res = 0;
-            for (int irow = 0; irow < 9; ++irow)
-                for (int icol = 0; icol < 9; ++icol)
+            for (int irow = 0; irow < N2; ++irow)
+                for (int icol = 0; icol < N2; ++icol)
                     if (dataCells[irow][icol].State == DataCell.ENUM_State.FREE)
                         res++;
 
@@ -431,7 +431,7 @@ namespace Data
 
         public override int GetFilledCellsNb()
         {
-            return 9 * 9 - GetFreeCellsNb();
+            return N2 * N2 - GetFreeCellsNb();
         }
 
         public void SetCellValue(DataCell cell, byte val, DataCell.ENUM_State state)
@@ -448,7 +448,7 @@ namespace Data
         {
             // Only the lower triangle is walked, icol < irow, so each off-diagonal pair is swapped
             // once and the diagonal stays put.
-            for (int irow = 0; irow < 9; ++irow)
+            for (int irow = 0; irow < N2; ++irow)
                 for (int icol = 0; icol < irow; ++icol)
                 {
                     DataCell tmp = dataCells[irow][icol];
@@ -463,7 +463,7 @@ namespace Data
 
         public void InvertRowCells()
         {
-            for (int irow = 0; irow < 9; ++irow)
+            for (int irow = 0; irow < N2; ++irow)
                 for (int icol = 0; icol < 4; ++icol)
                 {
                     DataCell tmp = dataCells[irow][icol];
@@ -476,7 +476,7 @@ namespace Data
 
         public void InvertColCells()
         {
-            for (int icol = 0; icol < 9; ++icol)
+            for (int icol = 0; icol < N2; ++icol)
                 for (int irow = 0; irow < 4; ++irow)
                 {
                     DataCell tmp = dataCells[irow][icol];
@@ -494,9 +494,9 @@ namespace Data
         public bool IsValid()
         {
             bool res = true;
-            for (int irow = 0; irow < 9 && res != false; ++irow)
+            for (int irow = 0; irow < N2 && res != false; ++irow)
             {
-                for (int icol = 0; icol < 9 && res != false; ++icol)
+                for (int icol = 0; icol < N2 && res != false; ++icol)
                 {
                     DataCell currentCell = dataCells[irow][icol];
                     if (currentCell.State == DataCell.ENUM_State.FREE)
@@ -530,9 +530,9 @@ namespace Data
         public bool IsCreatedValid()
         {
             bool res = true;
-            for (int irow = 0; irow < 9 && res != false; ++irow)
+            for (int irow = 0; irow < N2 && res != false; ++irow)
             {
-                for (int icol = 0; icol < 9 && res != false; ++icol)
+                for (int icol = 0; icol < N2 && res != false; ++icol)
                 {
                     DataCell currentCell = dataCells[irow][icol];
                     List<DataCell> list = GetUnitDataCells(currentCell);
@@ -556,11 +556,11 @@ namespace Data
                 // Candidates are computed so IsValInRegion can see where each digit can still go;
                 // they are erased again at the end, so the grid comes back without candidates.
                 ComputeCandidates();
-                for (int irow = 0; irow < 9 && res != false; ++irow)
+                for (int irow = 0; irow < N2 && res != false; ++irow)
                 {
                     // The same index irow is used as a row, a column and a block number; all three
                     // run from 0 to 8, so each region is covered once.
-                    for (byte digit = 1; digit <= 9 && res != false; ++digit)
+                    for (byte digit = 1; digit <= N2 && res != false; ++digit)
                     {
                         DataCell[] testRow = GetRowDataCells(irow);
                         res = IsValInRegion(digit, testRow);
@@ -585,9 +585,9 @@ namespace Data
         public bool IsEmpty()
         {
             bool res = true;
-            for (int irow = 0; irow < 9; ++irow)
+            for (int irow = 0; irow < N2; ++irow)
             {
-                for (int icol = 0; icol < 9; ++icol)
+                for (int icol = 0; icol < N2; ++icol)
                 {
                     DataCell currentCell = dataCells[irow][icol];
                     if (currentCell.State != DataCell.ENUM_State.FREE)
@@ -619,16 +619,16 @@ namespace Data
             // no work.
             if (!candidatesComputed)
             {
-                for (int irow = 0; irow < 9; ++irow)
+                for (int irow = 0; irow < N2; ++irow)
                 {
-                    for (int icol = 0; icol < 9; ++icol)
+                    for (int icol = 0; icol < N2; ++icol)
                     {
                         DataCell currentCell = GetDataCell(irow, icol);
                         if (currentCell.State == DataCell.ENUM_State.FREE)
                         {
                             byte ival;
                             // on peuple tous les candidats
-                            for (ival = 1; ival <= 9; ival++)
+                            for (ival = 1; ival <= N2; ival++)
                                 currentCell.Set(ival, DataCell.ENUM_State.CANDIDATE);
 
                             List<DataCell> litst = GetUnitDataCells(currentCell);

@@ -16,8 +16,8 @@ namespace Data
         public DataGrid3D()
             : base()
         {
-            dataGrid = new DataGrid2D[9];
-            for (int i = 0; i < 9; ++i)
+            dataGrid = new DataGrid2D[N2];
+            for (int i = 0; i < N2; ++i)
                 dataGrid[i] = new DataGrid2D();
         }
 
@@ -26,7 +26,7 @@ namespace Data
         {
             // Out-of-range slices throw the custom exception rather than an
             // IndexOutOfRangeException.
-            if (slice < 0 || slice >= 9) throw new Utils.CustomException("Indice de tranche hors limite");
+            if (slice < 0 || slice >= N2) throw new Utils.CustomException("Indice de tranche hors limite");
             return dataGrid[slice];
         }
 
@@ -39,7 +39,7 @@ namespace Data
         {
             base.DeepCopy(source);
             DataGrid3D srcGrid = (DataGrid3D)source;
-            for (int ilevel = 0; ilevel < 9; ++ilevel)
+            for (int ilevel = 0; ilevel < N2; ++ilevel)
             {
                 DataGrid2D grid = srcGrid.GetSlice(ilevel);
                 dataGrid[ilevel].DeepCopy(grid);
@@ -47,9 +47,9 @@ namespace Data
         }
         
         public override int GetNbRows()
-        { return 9; }
+        { return N2; }
         public override int GetNbCols()
-        { return 9; }
+        { return N2; }
         /// <summary>
         /// 3^6 = 729 = 9 slices × 81 cells.
         /// </summary>
@@ -71,9 +71,9 @@ namespace Data
         {
             // Flat index over 729 cells: 100 gives slice 1, row 2, column 1; col can use icell % 9
             // since 81 is a multiple of 9.
-            int slice = icell / (9 * 9);
-            int row = (icell - slice * 9 * 9) / 9; 
-            int col = icell % 9 ;
+            int slice = icell / (N2 * N2);
+            int row = (icell - slice * N2 * N2) / N2; 
+            int col = icell % N2 ;
             SetDataCell(slice, row, col, value, state);
         }
 
@@ -100,9 +100,9 @@ namespace Data
         protected DataGrid3D(SerializationInfo info, StreamingContext context)
         {
             System.Type t = typeof(DataGrid2D);
-            dataGrid = new DataGrid2D[9];
+            dataGrid = new DataGrid2D[N2];
 
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < N2; i++)
             {
                 // Slice keys are "0" to "8", the same as GetObjectData writes; each slice restores
                 // its own cells.
@@ -115,7 +115,7 @@ namespace Data
         
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            for (int i = 0; i < 9; ++i)
+            for (int i = 0; i < N2; ++i)
                     info.AddValue(string.Format("{0}", i), dataGrid[i]);
 
             info.AddValue("autoFillCand", autoFillCand);

@@ -27,10 +27,10 @@ namespace Data
 		{
             oGridStream = new StreamWriter(filename);
             // The builder holds one line of 9 characters and is emptied after each WriteLine.
-            StringBuilder sTowrite = new StringBuilder(9);
-            for (int irow = 0; irow < 9; irow++)
+            StringBuilder sTowrite = new StringBuilder(N2);
+            for (int irow = 0; irow < N2; irow++)
 			{
-                for (int icol = 0; icol < 9; icol++)
+                for (int icol = 0; icol < N2; icol++)
                 {
                     DataCell oCell = dataGrid2D.GetDataCell(irow, icol);
                     byte val = 0;
@@ -55,17 +55,17 @@ namespace Data
         public void SaveGrid3D(string filename, DataGrid3D dataGrid3D)
         {
             oGridStream = new StreamWriter(filename);
-            StringBuilder sTowrite = new StringBuilder(9);
-            for (int ilevel = 0; ilevel < 9; ilevel++)
+            StringBuilder sTowrite = new StringBuilder(N2);
+            for (int ilevel = 0; ilevel < N2; ilevel++)
             {
                 // Each slice starts with a header line, and the builder goes out with the slice's
                 // first row, so that row follows the header straight away.
                 sTowrite.AppendLine(String.Format("*****SLICE {0}*****", ilevel + 1));
                 DataGrid2D dataGrid2D = dataGrid3D.GetSlice(ilevel);
 
-                for (int irow = 0; irow < 9; irow++)
+                for (int irow = 0; irow < N2; irow++)
                 {
-                    for (int icol = 0; icol < 9; icol++)
+                    for (int icol = 0; icol < N2; icol++)
                     {
                         DataCell oCell = dataGrid2D.GetDataCell(irow, icol);
                         byte val = 0;

@@ -60,7 +60,7 @@ namespace GALRAVIO
 			// shadow color for FREE.
 			if( data.State != Data.DataCell.ENUM_State.FREE)
 			{
-				ComputeColors(data, 160);                
+				ComputeColors(data, Constants.Constants.OPACITY_MAX);                
 			}
 		}
 
@@ -395,9 +395,9 @@ namespace GALRAVIO
                     break;
             }
                 
-            // The centre alpha is fixed at 160 whatever opacity is passed, so only the edges fade
+            // The centre alpha is fixed at OPACITY_MAX whatever opacity is passed, so only the edges fade
             // with opacity.
-            centerColor = Color.FromArgb(160, Color.AliceBlue);
+            centerColor = Color.FromArgb(Constants.Constants.OPACITY_MAX, Color.AliceBlue);
             leftPen.Color = Color.FromArgb(opacity, Color.White);
             rightPen.Color = rightShadowColor;
         }
@@ -524,7 +524,7 @@ namespace GALRAVIO
             SizeF sz = g.MeasureString("8", candidateFont);
             int textHeight = (int)sz.Height;
             // Candidates sit three rows to a cell, so each gets a third of the height.
-            int cellHeight = this.rect.Height/3;
+            int cellHeight = this.rect.Height/N;
             int fontSize = (int)candidateFont.Size;
             while (textHeight > cellHeight)
             {

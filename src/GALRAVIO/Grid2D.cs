@@ -60,16 +60,16 @@ namespace GALRAVIO
 
         //Context menu
         private ContextMenuStrip   contextMenu = new ContextMenuStrip();
-        private ToolStripMenuItem[] creationContextMenuList = new ToolStripMenuItem[9];
+        private ToolStripMenuItem[] creationContextMenuList = new ToolStripMenuItem[N2];
         private EventHandler       creationContextMenuEH;
         private ToolStripMenuItem penContextMenu = new ToolStripMenuItem("Stylo");
-        private ToolStripMenuItem[] penContextMenuList     = new ToolStripMenuItem[9];
+        private ToolStripMenuItem[] penContextMenuList     = new ToolStripMenuItem[N2];
         private EventHandler       penContextMenuEH;
         private ToolStripMenuItem pencilContextMenu = new ToolStripMenuItem("Crayon");
-        private ToolStripMenuItem[] pencilContextMenuList  = new ToolStripMenuItem[9];
+        private ToolStripMenuItem[] pencilContextMenuList  = new ToolStripMenuItem[N2];
         private EventHandler       pencilContextMenuEH;
         private ToolStripMenuItem trialContextMenu = new ToolStripMenuItem("Hypothèse");
-        private ToolStripMenuItem[] trialContextMenuList   = new ToolStripMenuItem[9];
+        private ToolStripMenuItem[] trialContextMenuList   = new ToolStripMenuItem[N2];
         private EventHandler       trialContextMenuEH;
 
         public Grid2D(DataGrid2D dataGrid, DataSelected dataSelected, Solver2D solver)
@@ -83,9 +83,9 @@ namespace GALRAVIO
             this.solver = solver;
 
             //Instanciate the cells
-            cell = new Cell[9, 9];
-            for (int i = 0; i < 9; i++)
-                for (int j = 0; j < 9; j++)
+            cell = new Cell[N2, N2];
+            for (int i = 0; i < N2; i++)
+                for (int j = 0; j < N2; j++)
                     this.cell[i, j] = new Cell();
 
             // The path is relative to the working directory, so the images folder must sit beside
@@ -103,7 +103,7 @@ namespace GALRAVIO
 
             // Menu item i sits at index i - 1 and its text is the digit itself; the callbacks read
             // the number back with byte.Parse on that text.
-            for (byte i = 1; i <= 9; i++)
+            for (byte i = 1; i <= N2; i++)
             {
                 creationContextMenuList[i - 1] = new ToolStripMenuItem(i.ToString());
                 creationContextMenuList[i - 1].Click += new EventHandler(creationContextMenuEH);
@@ -353,16 +353,16 @@ namespace GALRAVIO
                 bg.SmoothingMode     = SmoothingMode.AntiAlias; //For a better graphic yield
                 bg.TextRenderingHint = TextRenderingHint.AntiAlias; //same
 
-                for (int i = 0; i < 9; i++)
-                    for (int j = 0; j < 9; j++)
+                for (int i = 0; i < N2; i++)
+                    for (int j = 0; j < N2; j++)
                         cell[i, j].UpdateColor(); //Update only the colors, not the path or the text that are already calculated
 
                 bg.DrawImage(this.image, 0, 0, this.Width, this.Height); // Redraw the background image with same size of control
                 bg.DrawPath(this.boldPen, this.boldPath); //Redraw the bold lines
                 bg.DrawPath(this.normalPen, this.normalPath); //Redraw the normal lines
 
-                for (int row = 0; row < 9; row++)
-                    for (int col = 0; col < 9; col++)
+                for (int row = 0; row < N2; row++)
+                    for (int col = 0; col < N2; col++)
                         if (row != highlightedRow || col != highlightedCol || !this.mouseOverGrid || (cell[row, col].State == DataCell.ENUM_State.SINGLE && (row != highlightedRow || col != highlightedCol || dataSelected.State != DataCell.ENUM_State.SINGLE)))
                             cell[row, col].Redraw(bg); //Redraw the cells that are not concerned by the mouseEnter or beginning of a solving cells
 
@@ -518,7 +518,7 @@ namespace GALRAVIO
                     // offers pen, pencil and trial submenus.
                     if (dataGrid.State == AbstractDataGrid.ENUM_State.EMPTY || dataGrid.State == AbstractDataGrid.ENUM_State.CREATION)
                     {
-                        for (byte i = 1; i <= 9; i++)
+                        for (byte i = 1; i <= N2; i++)
                             creationContextMenuList[i - 1].Checked = (currentCell.Value == i);
 
                         contextMenu.Items.AddRange(creationContextMenuList);
@@ -526,7 +526,7 @@ namespace GALRAVIO
 
                     else
                     {
-                        for (byte i = 1; i <= 9; i++)
+                        for (byte i = 1; i <= N2; i++)
                         {
                             switch (currentCell.State)
                             {
@@ -684,12 +684,12 @@ namespace GALRAVIO
             {
                 // Column lines follow at even points 18 to 34, so column i starts at point 2 * (i
                 // + 9).
-                if (this.mousePos.X >= this.gridNormalPts[2 * (i + 9)].X && this.mousePos.X < this.gridNormalPts[2 * (i + 1 + 9)].X)
+                if (this.mousePos.X >= this.gridNormalPts[2 * (i + N2)].X && this.mousePos.X < this.gridNormalPts[2 * (i + 1 + N2)].X)
                 {
                     this.highlightedColTmp = i;
                     break;
                 }
-                else if (this.mousePos.X >= this.gridNormalPts[2 * (8 + 9)].X)
+                else if (this.mousePos.X >= this.gridNormalPts[2 * (8 + N2)].X)
                 {
                     this.highlightedColTmp = 8;
                     break;
@@ -710,7 +710,7 @@ namespace GALRAVIO
 
                 // Opacity goes from 0 to 160 in 10 steps, e.g. step 9 gives 160 * 9 / 9 = 160, so
                 // the highlight never reaches full opacity.
-                opacity = 160 * i / 9;
+                opacity = Constants.Constants.OPACITY_MAX * i / 9;
                 this.mouseOverGrid = true;
                 this.highlightedRow = this.highlightedRowTmp;
                 this.highlightedCol = this.highlightedColTmp;

@@ -92,8 +92,8 @@ namespace GALRAVIO3D
                         // The Y slice is counted from the other end. YSliceIndex 1 selects the
                         // last index (8) and 9 selects 0. The loop variable z lands in the second
                         // index here.
-                        bool v = settings.YSliceDisplay || cell3D[x, z, 9 - settings.YSliceIndex].Visible;
-                        cell3D[x, z, 9 - settings.YSliceIndex].Visible = v;
+                        bool v = settings.YSliceDisplay || cell3D[x, z, N2 - settings.YSliceIndex].Visible;
+                        cell3D[x, z, N2 - settings.YSliceIndex].Visible = v;
                     }
                 }
                 /// Z slice visibility set to wanted.
@@ -185,7 +185,7 @@ namespace GALRAVIO3D
         /// <param name="sceneManager">scene manager.</param>
         private void BuildCube(string name, SceneManager sceneManager, SceneNode sceneNode)
         {
-            cell3D = new Cell3D[9, 9, 9];
+            cell3D = new Cell3D[N2, N2, N2];
             for (int x = 0; x < N2; x++)
             {
                 for (int y = 0; y < N2; y++)
@@ -206,8 +206,8 @@ namespace GALRAVIO3D
 
         private void BuildCube2(string name, SceneManager sceneManager, SceneNode sceneNode)
         {
-            cell3D = new Cell3D[9, 9, 9];
-            node = new SceneNode[9, 9, 9];
+            cell3D = new Cell3D[N2, N2, N2];
+            node = new SceneNode[N2, N2, N2];
             for (int x = 0; x < N2; x++)
             {
                 for (int y = 0; y < N2; y++)

@@ -350,9 +350,9 @@ namespace Resolution
             // relies on.
             IsSolutionUnique();
 
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < N2; i++)
             {
-                for (int j = 0; j < 9; j++)
+                for (int j = 0; j < N2; j++)
                 {
                     Data.DataCell cell = dataGrid.GetDataCell(i, j);
                     Data.DataCell cellSolved = dataGridSolved.GetDataCell(i, j);
@@ -413,9 +413,9 @@ namespace Resolution
         /// </summary>
         public void CorrectGrid()
         {
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < N2; i++)
             {
-                for (int j = 0; j < 9; j++)
+                for (int j = 0; j < N2; j++)
                 {
                     Data.DataCell cell = dataGrid.GetDataCell(i, j);
 
