@@ -90,7 +90,7 @@ namespace GALRAVIO
 
             // The path is relative to the working directory, so the images folder must sit beside
             // where the game is started.
-            image = Image.FromFile("images" + System.IO.Path.DirectorySeparatorChar + "connemara.jpg");
+            image = Image.FromFile(Constants.Constants.IMAGES_DIR + System.IO.Path.DirectorySeparatorChar + Constants.Constants.BACK_IMAGE_FILE);
 
             //Initialize the context menu strips
             creationContextMenuEH = new EventHandler(this.CreationContextMenuCB);

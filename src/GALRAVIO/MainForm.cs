@@ -1093,27 +1093,27 @@ namespace GALRAVIO
 			// grille
 			openGridDialog = new OpenFileDialog();
 			openGridDialog.Title = "Charger une grille";
-			openGridDialog.InitialDirectory = "grilles";
+			openGridDialog.InitialDirectory = Constants.Constants.GRID_DIR;
 			// RestoreDirectory puts the process's current directory back after the dialog closes.
 			openGridDialog.RestoreDirectory = true;
 			openGridDialog.Filter = "Grilles (*.sud)|*.sud|Tous les fichiers (*.*)|*.*";
 			
 			saveGridDialog = new SaveFileDialog();
 			saveGridDialog.Title = "Sauvegarder la grille";
-			saveGridDialog.InitialDirectory = "grilles";
+			saveGridDialog.InitialDirectory = Constants.Constants.GRID_DIR;
 			saveGridDialog.RestoreDirectory = true;
 			saveGridDialog.Filter = "Grilles (*.sud)|*.sud";
 			
 			// partie
 			openGameDialog = new OpenFileDialog();
 			openGameDialog.Title = "Charger une partie";
-			openGameDialog.InitialDirectory = "parties";
+			openGameDialog.InitialDirectory = Constants.Constants.GAME_DIR;
 			openGameDialog.RestoreDirectory = true;
 			openGameDialog.Filter = "Parties (*.sav)|*.sav";
 			
 			saveGameDialog = new SaveFileDialog();
 			saveGameDialog.Title = "Sauvegarder une partie";
-			saveGameDialog.InitialDirectory = "parties";
+			saveGameDialog.InitialDirectory = Constants.Constants.GAME_DIR;
 			saveGameDialog.RestoreDirectory = true;
 			saveGameDialog.Filter = "Parties (*.sav)|*.sav";
 			
