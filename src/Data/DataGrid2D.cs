@@ -631,9 +631,9 @@ namespace Data
                             for (ival = 1; ival <= N2; ival++)
                                 currentCell.Set(ival, DataCell.ENUM_State.CANDIDATE);
 
-                            List<DataCell> litst = GetUnitDataCells(currentCell);
+                            List<DataCell> list = GetUnitDataCells(currentCell);
 
-                            foreach (var cell in litst)
+                            foreach (var cell in list)
                                 // filtrage des valeurs des cases interdites pour les cases libres
                                 // en effectuant une soustraction d'ensemble avec la liste des cases interdites.
                                 if (cell != currentCell &&
