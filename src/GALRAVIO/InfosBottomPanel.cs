@@ -27,17 +27,7 @@ namespace GALRAVIO
         {
             this.SuspendLayout();
 
-            Font font = new Font("", 12, FontStyle.Regular);
-
-            textBox = new TextBox();
-            textBox.Font = font;
-            textBox.BackColor = Color.AliceBlue;
-            textBox.ReadOnly = true;
-            textBox.ScrollBars = ScrollBars.Vertical;
-            textBox.Multiline = true;
-            textBox.BorderStyle = BorderStyle.None;
-            textBox.Dock = DockStyle.Fill;
-            this.Controls.Add(textBox);
+            textBox = AddTextBox(Color.AliceBlue);
 
             this.ResumeLayout(false);
 

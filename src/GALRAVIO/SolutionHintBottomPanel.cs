@@ -14,15 +14,7 @@ namespace GALRAVIO
         {
             this.SuspendLayout();
 
-            textBox = new TextBox();
-            textBox.Font = new Font("", 12, FontStyle.Regular);
-            textBox.BackColor = Color.FromArgb(255, 255, 192);
-            textBox.ReadOnly = true;
-            textBox.ScrollBars = ScrollBars.Vertical;
-            textBox.Multiline = true;
-            textBox.BorderStyle = BorderStyle.None;
-            textBox.Dock = DockStyle.Fill;
-            this.Controls.Add(textBox);
+            textBox = AddTextBox(Color.FromArgb(255, 255, 192));
 
             this.ResumeLayout(false);
         }
