@@ -114,6 +114,29 @@ namespace Sudoku3D.Tests
         }
 
         [Fact]
+        public void LoadedGameIsSolvedFastAndKeepsItsGivensAndItsState()
+        {
+            string file = Path.GetTempFileName();
+            new DataSave().SaveGame(file, Load("grilles/facile.sud"));
+            DataGrid2D loaded = new DataGrid2D();
+            new DataLoad().LoadGame(file, loaded);
+            Solver2D solver = new Solver2D(loaded);
+
+            // As the window's LoadGame: checked while EMPTY, then played from one level.
+            Assert.Equal(1, solver.GetSolutionsNb(2));
+            loaded.State = AbstractDataGrid.ENUM_State.SOLVING;
+            HistoLevels<DataGrid2D> history = HistoLevels<DataGrid2D>.GetInstance();
+            history.Clear();
+            history.AddLevel(loaded);
+            solver.SolvingMode = Solver2D.ENUM_SolvingMode.FAST;
+            solver.DisplayFullSolution();
+
+            Assert.Equal(AbstractDataGrid.ENUM_State.SOLVING, loaded.State);
+            Assert.True(loaded.IsValid());
+            Assert.Equal(DataCell.ENUM_State.SINGLE, loaded.GetDataCell(0, 0).State);
+        }
+
+        [Fact]
         public void SavedGridKeepsOnlyTheGivens()
         {
             DataGrid2D grid = Load("grilles/facile.sud");

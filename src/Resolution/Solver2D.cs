@@ -674,8 +674,11 @@ namespace Resolution
         {
             IsSolutionUnique();
 
-            // Update grid copy
+            // Update grid copy. The solution holds the state the grid had when it was solved
+            // (EMPTY for a game just loaded), so the grid keeps its own.
+            Data.AbstractDataGrid.ENUM_State state = dataGrid.State;
             dataGrid.DeepCopy(dataGridSolved);
+            dataGrid.State = state;
 
             // Data save grid
             Data.HistoLevels<Data.DataGrid2D> dataLevels = Data.HistoLevels<Data.DataGrid2D>.GetInstance();
